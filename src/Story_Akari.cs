@@ -1817,9 +1817,9 @@ public class Story_Akari : MonoBehaviour
 			exGC2.IsShot (Speed, Pos);
 			BallCatch exGC3 = BallPrefab.GetComponent<BallCatch> ();
 			exGC3.SetHenka (HENKA);
-			// SP and 5 are both ints, so SP/5 is 0 for every SP from 1 to 4, and the wait is
-			// always 2 seconds before the speed label appears.
-			yield return new WaitForSeconds (2 - (SP / 5));
+			// Faster pitches show the speed label sooner: 1.8 s after the throw for SP 1, down to
+			// 1.2 s for SP 4.
+			yield return new WaitForSeconds (2 - (SP / 5f));
 			//ここが喋るタイミング
 
 			BallInfo ();	//球速表示
