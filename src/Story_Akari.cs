@@ -1697,7 +1697,7 @@ public class Story_Akari : MonoBehaviour
 			// disturb each other. Each loop must reset it to 0 when it finishes.
 			while (length < OnText.Length)
 			{
-				if (OnText [length] != '\n' && OnText[length] != '\n') {
+				if (OnText [length] != '\n' && OnText[length] != ' ') {
 					GetComponent<AudioSource> ().PlayOneShot (SE [0]);
 				}
 
@@ -1730,7 +1730,7 @@ public class Story_Akari : MonoBehaviour
 
 			while (length < OnText.Length)
 			{
-				if (OnText [length] != '\n' && OnText[length] != '\n') {
+				if (OnText [length] != '\n' && OnText[length] != ' ') {
 					GetComponent<AudioSource> ().PlayOneShot (SE [0]);
 				}
 				length += 1;

@@ -3,6 +3,7 @@ using System.Globalization;
 using System.IO;
 using System.Text.RegularExpressions;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // Each test plays the game as the console start does, fed from a string, with PlayerPrefs of its own.
@@ -60,6 +61,29 @@ public class GameTests
 	{
 		InOrder(Play(""), "…ここから見える", "あの頃はよく", "こうして会うの", "ねえ、 進路は決まった？");
 		Assert.Equal(1, GameObject.Find("Canvas").transform.childCount);	// the question's bubble alone
+	}
+
+	// A letter is typed with a blip; a space or a line break is typed silently. Turn 2 opens with "\n 私？".
+	[Fact]
+	public void Typing_blips_for_letters_but_not_for_spaces_or_line_breaks()
+	{
+		File.WriteAllText("PlayerPrefs.txt", "");
+		Program.Scene();
+		Input.mouseButton = button => true;
+		Transform canvas = GameObject.Find("Canvas").transform, canvas2 = GameObject.Find("Canvas2").transform;
+		int blips = 0;
+		AudioListener.speaker = clip => blips += clip.name == "blip" ? 1 : 0;
+		string blipped = "";
+		while (!blipped.Contains("私はね") && Time.time < 120f) {
+			blips = 0;
+			Engine.Frame();
+			if (blips > 0)
+				blipped += canvas.GetChild(canvas.childCount - 1).gameObject.GetComponentInChildren<Text>().text[^1];
+			canvas2.gameObject.GetComponentInChildren<Button>()?.onClick.Invoke();
+		}
+		Assert.Contains("私？うふふ、私はね", blipped);
+		Assert.DoesNotContain(' ', blipped);
+		Assert.DoesNotContain('\n', blipped);
 	}
 
 	[Fact]
