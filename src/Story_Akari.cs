@@ -405,13 +405,13 @@ public class Story_Akari : MonoBehaviour
 			TextStyle = GetComponent<Text>();
 			TextStyle.rectTransform.position = transform.position;
 			// Akari is spawned once here, and every later pose goes through the akari component.
-			CharaClone = (GameObject)Instantiate(CharaPrefab, CharaPrefab.transform.position, Quaternion.identity);
+			CharaClone = Instantiate(CharaPrefab, CharaPrefab.transform.position, Quaternion.identity);
 			akari = CharaClone.GetComponent<CharaInout_Akari> ();
 			objUmb = GameObject.Find ("Umb");
 
 			// フェードオブジェクト
 			FadeObj = GameObject.Find("FadeBlack");
-			FadeScript = FadeObj.GetComponent<FadeInOut>() as FadeInOut;
+			FadeScript = FadeObj.GetComponent<FadeInOut>();
 
 
 		}
@@ -428,9 +428,9 @@ public class Story_Akari : MonoBehaviour
 		IEnumerator OPTalk(){
 			// OPText needs at least 8 entries. They are shown in groups of 3, 3 and 2, each faded
 			// in, held, faded out over 1 s and destroyed after 1.5 s.
-			GameObject OPClone = (GameObject)Instantiate (OPText [0], OPText [0].transform.position, Quaternion.identity);
-			GameObject OPClone2 = (GameObject)Instantiate (OPText [1], OPText [1].transform.position, Quaternion.identity);
-			GameObject OPClone3 = (GameObject)Instantiate (OPText [2], OPText [2].transform.position, Quaternion.identity);
+			GameObject OPClone = Instantiate (OPText [0], OPText [0].transform.position, Quaternion.identity);
+			GameObject OPClone2 = Instantiate (OPText [1], OPText [1].transform.position, Quaternion.identity);
+			GameObject OPClone3 = Instantiate (OPText [2], OPText [2].transform.position, Quaternion.identity);
 			iTween.FadeTo (OPClone, iTween.Hash ("alpha", 1, "time", 1f));
 			yield return new WaitForSeconds (2.0f);
 
@@ -446,9 +446,9 @@ public class Story_Akari : MonoBehaviour
 			Destroy (OPClone);
 			Destroy (OPClone2);
 			Destroy (OPClone3);
-			OPClone = (GameObject)Instantiate (OPText [3], OPText [3].transform.position, Quaternion.identity);
-			OPClone2 = (GameObject)Instantiate (OPText [4], OPText [4].transform.position, Quaternion.identity);
-			OPClone3 = (GameObject)Instantiate (OPText [5], OPText [5].transform.position, Quaternion.identity);
+			OPClone = Instantiate (OPText [3], OPText [3].transform.position, Quaternion.identity);
+			OPClone2 = Instantiate (OPText [4], OPText [4].transform.position, Quaternion.identity);
+			OPClone3 = Instantiate (OPText [5], OPText [5].transform.position, Quaternion.identity);
 
 			iTween.FadeTo (OPClone, iTween.Hash ("alpha", 1, "time", 1f));
 			yield return new WaitForSeconds (2.0f);
@@ -464,8 +464,8 @@ public class Story_Akari : MonoBehaviour
 			Destroy (OPClone);
 			Destroy (OPClone2);
 			Destroy (OPClone3);
-			OPClone = (GameObject)Instantiate (OPText [6], OPText [6].transform.position, Quaternion.identity);
-			OPClone2 = (GameObject)Instantiate (OPText [7], OPText [7].transform.position, Quaternion.identity);
+			OPClone = Instantiate (OPText [6], OPText [6].transform.position, Quaternion.identity);
+			OPClone2 = Instantiate (OPText [7], OPText [7].transform.position, Quaternion.identity);
 
 			iTween.FadeTo (OPClone, iTween.Hash ("alpha", 1, "time", 1f));
 			yield return new WaitForSeconds (1.5f);
@@ -1391,7 +1391,7 @@ public class Story_Akari : MonoBehaviour
 
 			// The same EDGraPrefab[10] title card is faded in at a fixed spot in both GoodEnd and
 			// HappyEnd.
-			GameObject EDGraClone0 = (GameObject)Instantiate (EDGraPrefab [10], new Vector3(0.5f,2.2f,-48), Quaternion.identity);
+			GameObject EDGraClone0 = Instantiate (EDGraPrefab [10], new Vector3(0.5f,2.2f,-48), Quaternion.identity);
 			iTween.FadeTo (EDGraClone0, iTween.Hash ("alpha", 1, "time", 1f));
 			yield return new WaitForSeconds (3.0f);
 
@@ -1399,7 +1399,7 @@ public class Story_Akari : MonoBehaviour
 
 			Destroy (TalkClone);
 
-			GameObject EDGraClone = (GameObject)Instantiate(EDGraPrefab [11], EDGraPrefab [11].transform.position, Quaternion.identity);
+			GameObject EDGraClone = Instantiate(EDGraPrefab [11], EDGraPrefab [11].transform.position, Quaternion.identity);
 
 			StartCoroutine (FadeScript.Fade (1f, 0f));
 			yield return new WaitForSeconds (2.0f);
@@ -1409,7 +1409,7 @@ public class Story_Akari : MonoBehaviour
 			// i runs 0 to 3, so EDGraPrefab needs indexes 12 to 15. Only the first text is faded
 			// to alpha 0; each is held for 8 s.
 			for (int i = 0; i <= 3; i++) {
-				GameObject TxtClone = (GameObject)Instantiate (EDGraPrefab [12+i], EDGraPrefab [12+i].transform.position, Quaternion.identity);
+				GameObject TxtClone = Instantiate (EDGraPrefab [12+i], EDGraPrefab [12+i].transform.position, Quaternion.identity);
 				if (i == 0) {
 					iTween.FadeTo (TxtClone, iTween.Hash ("alpha", 0, "time", 1));
 				}
@@ -1423,7 +1423,7 @@ public class Story_Akari : MonoBehaviour
 
 			// Both GoodEnd lines use TalkPrefab[4] at a fixed 80-point size. The loop types at
 			// 0.15 s per character, so a 12-character line takes about 1.8 s.
-			TalkClone = (GameObject)Instantiate(TalkPrefab[4], new Vector3(-250,580,-20), Quaternion.identity);
+			TalkClone = Instantiate(TalkPrefab[4], new Vector3(-250,580,-20), Quaternion.identity);
 			TalkClone.transform.SetParent(canvas.transform, false);
 
 			Text hoge = TalkClone.GetComponentInChildren<Text>();
@@ -1444,7 +1444,7 @@ public class Story_Akari : MonoBehaviour
 
 			OnText = EDdemoText_Good [1];	//「きみと一緒なら…どこへでも!」
 
-			TalkClone = (GameObject)Instantiate(TalkPrefab[4], new Vector3(-450,580,-20), Quaternion.identity);
+			TalkClone = Instantiate(TalkPrefab[4], new Vector3(-450,580,-20), Quaternion.identity);
 			TalkClone.transform.SetParent(canvas.transform, false);
 
 			hoge = TalkClone.GetComponentInChildren<Text>();
@@ -1494,7 +1494,7 @@ public class Story_Akari : MonoBehaviour
 			GetComponent<AudioSource> ().Play ();
 			iTween.AudioTo (gameObject, iTween.Hash ("volume", 1f, "time", 5f, "oncomplete", "PlayAnotherOne"));//そしてBGMをVol0→1で再生
 
-			GameObject EDGraClone0 = (GameObject)Instantiate (EDGraPrefab [10], new Vector3(0.5f,2.2f,-48), Quaternion.identity);
+			GameObject EDGraClone0 = Instantiate (EDGraPrefab [10], new Vector3(0.5f,2.2f,-48), Quaternion.identity);
 			iTween.FadeTo (EDGraClone0, iTween.Hash ("alpha", 1, "time", 1f));
 			yield return new WaitForSeconds (3.0f);
 
@@ -1502,14 +1502,14 @@ public class Story_Akari : MonoBehaviour
 
 			Destroy (TalkClone);
 
-			GameObject EDGraClone = (GameObject)Instantiate(EDGraPrefab [0], EDGraPrefab [0].transform.position, Quaternion.identity);
+			GameObject EDGraClone = Instantiate(EDGraPrefab [0], EDGraPrefab [0].transform.position, Quaternion.identity);
 
 			StartCoroutine (FadeScript.Fade (1f, 0f));
 			yield return new WaitForSeconds (3.0f);
 
 			//少年モノローグ
 			OnText = EDdemoText [0];
-			TalkClone = (GameObject)Instantiate(TalkPrefab[3], TalkPrefab[3].transform.position, Quaternion.identity);
+			TalkClone = Instantiate(TalkPrefab[3], TalkPrefab[3].transform.position, Quaternion.identity);
 			TalkClone.transform.SetParent(canvas.transform, false);
 
 			Text hoge = TalkClone.GetComponentInChildren<Text>();
@@ -1528,7 +1528,7 @@ public class Story_Akari : MonoBehaviour
 
 			OnText = EDdemoText [1];
 
-			TalkClone = (GameObject)Instantiate(TalkPrefab[3], new Vector3(-260,550,-20), Quaternion.identity);
+			TalkClone = Instantiate(TalkPrefab[3], new Vector3(-260,550,-20), Quaternion.identity);
 			TalkClone.transform.SetParent(canvas.transform, false);
 
 			hoge = TalkClone.GetComponentInChildren<Text>();
@@ -1546,14 +1546,14 @@ public class Story_Akari : MonoBehaviour
 
 			Destroy (TalkClone);
 
-			GameObject EDGraClone2 = (GameObject)Instantiate(EDGraPrefab [1], EDGraPrefab [1].transform.position, Quaternion.identity);
+			GameObject EDGraClone2 = Instantiate(EDGraPrefab [1], EDGraPrefab [1].transform.position, Quaternion.identity);
 			iTween.FadeTo (EDGraClone2, iTween.Hash ("alpha", 1, "time", 0.5f));
 
 
 			OnText = EDdemoText [2];
 
 
-			TalkClone = (GameObject)Instantiate(TalkPrefab[3], new Vector3(-200,550,-20), Quaternion.identity);
+			TalkClone = Instantiate(TalkPrefab[3], new Vector3(-200,550,-20), Quaternion.identity);
 			TalkClone.transform.SetParent(canvas.transform, false);
 
 			hoge = TalkClone.GetComponentInChildren<Text>();
@@ -1577,7 +1577,7 @@ public class Story_Akari : MonoBehaviour
 
 			OnText = EDdemoText [3];
 
-			TalkClone = (GameObject)Instantiate(TalkPrefab[3], new Vector3(-200,550,-20), Quaternion.identity);
+			TalkClone = Instantiate(TalkPrefab[3], new Vector3(-200,550,-20), Quaternion.identity);
 			TalkClone.transform.SetParent(canvas.transform, false);
 
 			hoge = TalkClone.GetComponentInChildren<Text>();
@@ -1602,20 +1602,20 @@ public class Story_Akari : MonoBehaviour
 			yield return new WaitForSeconds (1.0f);
 			Destroy (TalkClone);
 			Destroy (EDGraClone);
-			EDGraClone = (GameObject)Instantiate(EDGraPrefab [2], EDGraPrefab [2].transform.position, Quaternion.identity);
+			EDGraClone = Instantiate(EDGraPrefab [2], EDGraPrefab [2].transform.position, Quaternion.identity);
 			iTween.FadeTo (EDGraClone, iTween.Hash ("alpha", 1, "time", 1));
 			yield return new WaitForSeconds (0.5f);
 			StartCoroutine (FadeScript.Fade (1f, 0f));
 
 			yield return new WaitForSeconds (0.5f);
 
-			GameObject TxtClone = (GameObject)Instantiate(EDGraPrefab [3], EDGraPrefab [3].transform.position, Quaternion.identity);
+			GameObject TxtClone = Instantiate(EDGraPrefab [3], EDGraPrefab [3].transform.position, Quaternion.identity);
 			yield return new WaitForSeconds (9.0f);
 
-			GameObject TxtClone2 = (GameObject)Instantiate(EDGraPrefab [4], EDGraPrefab [4].transform.position, Quaternion.identity);
+			GameObject TxtClone2 = Instantiate(EDGraPrefab [4], EDGraPrefab [4].transform.position, Quaternion.identity);
 			yield return new WaitForSeconds (9.0f);
 
-			GameObject TxtClone3 = (GameObject)Instantiate(EDGraPrefab [5], EDGraPrefab [5].transform.position, Quaternion.identity);
+			GameObject TxtClone3 = Instantiate(EDGraPrefab [5], EDGraPrefab [5].transform.position, Quaternion.identity);
 			yield return new WaitForSeconds (10.0f);
 
 			StartCoroutine (FadeScript.Fade (2f, 1f));
@@ -1626,9 +1626,9 @@ public class Story_Akari : MonoBehaviour
 			Destroy (TxtClone3);
 			Destroy (EDGraClone);
 
-			TxtClone = (GameObject)Instantiate (EDGraPrefab [6], new Vector3 (0, 1, -48), Quaternion.identity);
+			TxtClone = Instantiate (EDGraPrefab [6], new Vector3 (0, 1, -48), Quaternion.identity);
 			iTween.FadeTo (TxtClone, iTween.Hash ("alpha", 1, "time", 1));
-			TxtClone2 = (GameObject)Instantiate (EDGraPrefab [7], new Vector3 (0, -1, -48), Quaternion.identity);
+			TxtClone2 = Instantiate (EDGraPrefab [7], new Vector3 (0, -1, -48), Quaternion.identity);
 			iTween.FadeTo (TxtClone2, iTween.Hash ("alpha", 1, "time", 1));
 
 			yield return new WaitForSeconds (2.0f);
@@ -1650,9 +1650,9 @@ public class Story_Akari : MonoBehaviour
 
 			yield return new WaitForSeconds (2.0f);
 
-			TxtClone = (GameObject)Instantiate (EDGraPrefab [8], new Vector3 (0, -3, -48), Quaternion.identity);
+			TxtClone = Instantiate (EDGraPrefab [8], new Vector3 (0, -3, -48), Quaternion.identity);
 			iTween.FadeTo (TxtClone, iTween.Hash ("alpha", 1, "time", 1));
-			TxtClone2 = (GameObject)Instantiate (EDGraPrefab [9], new Vector3 (0, -4, -48), Quaternion.identity);
+			TxtClone2 = Instantiate (EDGraPrefab [9], new Vector3 (0, -4, -48), Quaternion.identity);
 
 			iTween.FadeTo (TxtClone2, iTween.Hash ("alpha", 1, "time", 1));
 
@@ -1682,7 +1682,7 @@ public class Story_Akari : MonoBehaviour
 			OnText = hogeText;	//次に呼んだ文章
 			// SetParent with false keeps hukiPos as a position local to the canvas, not in world
 			// space.
-			TalkClone = (GameObject)Instantiate(TalkPrefab[hukiNo], hukiPos, Quaternion.identity);
+			TalkClone = Instantiate(TalkPrefab[hukiNo], hukiPos, Quaternion.identity);
 			TalkClone.transform.SetParent(canvas.transform, false);
 
 			Text hoge = TalkClone.GetComponentInChildren<Text>();
@@ -1719,7 +1719,7 @@ public class Story_Akari : MonoBehaviour
 			yield return new WaitForSeconds(0.5f+BeforeWait);
 
 			OnText = hogeText;	//次に呼んだ文章
-			TalkClone = (GameObject)Instantiate(TalkPrefab[hukiNo], hukiPos, Quaternion.identity);
+			TalkClone = Instantiate(TalkPrefab[hukiNo], hukiPos, Quaternion.identity);
 			TalkClone.transform.SetParent(canvas.transform, false);
 
 			Text hoge = TalkClone.GetComponentInChildren<Text>();
@@ -1783,7 +1783,7 @@ public class Story_Akari : MonoBehaviour
 
 			// KariBall is thrown first with the same Speed and Pos. The real Ball follows
 			// ThrowInterval seconds later, after Akari's throwing pose is set.
-			GameObject KariPrefab = (GameObject)Instantiate (KariBall, new Vector3 (0, -1, 0), Quaternion.identity);	//ボール
+			GameObject KariPrefab = Instantiate (KariBall, new Vector3 (0, -1, 0), Quaternion.identity);	//ボール
 			BallShot exGC = KariPrefab.GetComponent<BallShot> ();	//スクリプトを取得
 			exGC.IsShot (Speed, Pos);		
 
@@ -1809,7 +1809,7 @@ public class Story_Akari : MonoBehaviour
 				akari.sp2_action ();//答えさせる
 			}
 
-			BallPrefab = (GameObject)Instantiate(Ball, new Vector3(0,-1,0), Quaternion.identity);
+			BallPrefab = Instantiate(Ball, new Vector3(0,-1,0), Quaternion.identity);
 			// The ball is parented under HenkaTrans, so moving that transform moves the pitch.
 			// SetHenka is given HENKA after this.
 			BallPrefab.transform.parent = HenkaTrans.transform;
@@ -1826,7 +1826,7 @@ public class Story_Akari : MonoBehaviour
 		}
 		//球速とボールの変化表示
 		private void BallInfo(){
-			GameObject clone = (GameObject)Instantiate (guiPrefab, guiPrefab.transform.position, Quaternion.identity);
+			GameObject clone = Instantiate (guiPrefab, guiPrefab.transform.position, Quaternion.identity);
 			clone.transform.SetParent (canvas2.transform, false);
 			string[] str = new string[]{ "Straight", "Slider", "Shoot", "Curve", "Fork", "SlowBall" };
 			Text hoge = clone.GetComponent<Text> ();
@@ -1846,9 +1846,9 @@ public class Story_Akari : MonoBehaviour
 		private void Sentaku(string a,string b, string c){
 			// The three buttons sit at x -605, 0 and 605 under canvas2. With worldPositionStays
 			// false, these are local positions.
-			GameObject clone = (GameObject)Instantiate (SentakuPrefab, new Vector3(-605,-355,-48), Quaternion.identity);
-			GameObject clone2 = (GameObject)Instantiate (SentakuPrefab, new Vector3 (0, -355, -48), Quaternion.identity);
-			GameObject clone3 = (GameObject)Instantiate (SentakuPrefab, new Vector3 (605, -355, -48), Quaternion.identity);
+			GameObject clone = Instantiate (SentakuPrefab, new Vector3(-605,-355,-48), Quaternion.identity);
+			GameObject clone2 = Instantiate (SentakuPrefab, new Vector3 (0, -355, -48), Quaternion.identity);
+			GameObject clone3 = Instantiate (SentakuPrefab, new Vector3 (605, -355, -48), Quaternion.identity);
 			clone.transform.SetParent (canvas2.transform, false);
 			clone2.transform.SetParent (canvas2.transform, false);
 			clone3.transform.SetParent (canvas2.transform, false);
@@ -1862,7 +1862,7 @@ public class Story_Akari : MonoBehaviour
 
 		//選択後にボールを投げる
 		private void IsBallOku(int SentakuMotion){
-			BallPrefab = (GameObject)Instantiate (Ball, new Vector3 (0, -1, -40), Quaternion.identity);
+			BallPrefab = Instantiate (Ball, new Vector3 (0, -1, -40), Quaternion.identity);
 			BallShot exGC = BallPrefab.GetComponent<BallShot> ();
 			float speed = 50f;
 			Vector3 pos = new Vector3(0f,0f,0f); 
@@ -1884,10 +1884,10 @@ public class Story_Akari : MonoBehaviour
 
 		//ゲームオーバー画面への移行
 		private void GOWindow(int n){
-			GameObject clone = (GameObject)Instantiate (GoPrefab, GoPrefab.transform.position, Quaternion.identity);
+			GameObject clone = Instantiate (GoPrefab, GoPrefab.transform.position, Quaternion.identity);
 			// The GoEndPrefab index matches the ending: 0 Happy, 1 Good, 2 Normal, and 3 to 6 for
 			// BadEnd1 to BadEnd4.
-			GameObject clone2 = (GameObject)Instantiate (GoEndPrefab[n], new Vector3 (0, 2.3f, -1), Quaternion.identity);
+			GameObject clone2 = Instantiate (GoEndPrefab[n], new Vector3 (0, 2.3f, -1), Quaternion.identity);
 			clone2.transform.SetParent (clone.transform, false);
 		}
 
