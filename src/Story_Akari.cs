@@ -1426,14 +1426,14 @@ public class Story_Akari : MonoBehaviour
 			TalkClone = Instantiate(TalkPrefab[4], new Vector3(-250,580,-20), Quaternion.identity);
 			TalkClone.transform.SetParent(canvas.transform, false);
 
-			Text hoge = TalkClone.GetComponentInChildren<Text>();
-			hoge.fontSize = 80;
+			Text hukiText = TalkClone.GetComponentInChildren<Text>();
+			hukiText.fontSize = 80;
 
 
 			while (length < OnText.Length)
 			{
 				length += 1;
-				hoge.text = OnText.Substring (0, length);
+				hukiText.text = OnText.Substring (0, length);
 				yield return new WaitForSeconds (0.15f);
 			}
 			// length is reset so the next typing loop starts from the first character.
@@ -1447,13 +1447,13 @@ public class Story_Akari : MonoBehaviour
 			TalkClone = Instantiate(TalkPrefab[4], new Vector3(-450,580,-20), Quaternion.identity);
 			TalkClone.transform.SetParent(canvas.transform, false);
 
-			hoge = TalkClone.GetComponentInChildren<Text>();
-			hoge.fontSize = 80;
+			hukiText = TalkClone.GetComponentInChildren<Text>();
+			hukiText.fontSize = 80;
 
 			while (length < OnText.Length)
 			{
 				length += 1;
-				hoge.text = OnText.Substring (0, length);
+				hukiText.text = OnText.Substring (0, length);
 				yield return new WaitForSeconds (0.15f);
 			}
 			length = 0;
@@ -1512,14 +1512,14 @@ public class Story_Akari : MonoBehaviour
 			TalkClone = Instantiate(TalkPrefab[3], TalkPrefab[3].transform.position, Quaternion.identity);
 			TalkClone.transform.SetParent(canvas.transform, false);
 
-			Text hoge = TalkClone.GetComponentInChildren<Text>();
-			hoge.fontSize = 100;
-			hoge.color = new Color (0, 0, 0, 1);
+			Text hukiText = TalkClone.GetComponentInChildren<Text>();
+			hukiText.fontSize = 100;
+			hukiText.color = new Color (0, 0, 0, 1);
 
 			while (length < OnText.Length)
 			{
 				length += 1;
-				hoge.text = OnText.Substring (0, length);
+				hukiText.text = OnText.Substring (0, length);
 				yield return new WaitForSeconds (0.15f);
 			}
 			length = 0;
@@ -1531,13 +1531,13 @@ public class Story_Akari : MonoBehaviour
 			TalkClone = Instantiate(TalkPrefab[3], new Vector3(-260,550,-20), Quaternion.identity);
 			TalkClone.transform.SetParent(canvas.transform, false);
 
-			hoge = TalkClone.GetComponentInChildren<Text>();
-			hoge.fontSize = 90;
+			hukiText = TalkClone.GetComponentInChildren<Text>();
+			hukiText.fontSize = 90;
 
 			while (length < OnText.Length)
 			{
 				length += 1;
-				hoge.text = OnText.Substring (0, length);
+				hukiText.text = OnText.Substring (0, length);
 				yield return new WaitForSeconds (0.15f);
 			}
 			length = 0;
@@ -1556,13 +1556,13 @@ public class Story_Akari : MonoBehaviour
 			TalkClone = Instantiate(TalkPrefab[3], new Vector3(-200,550,-20), Quaternion.identity);
 			TalkClone.transform.SetParent(canvas.transform, false);
 
-			hoge = TalkClone.GetComponentInChildren<Text>();
-			hoge.fontSize = 90;
+			hukiText = TalkClone.GetComponentInChildren<Text>();
+			hukiText.fontSize = 90;
 
 			while (length < OnText.Length)
 			{
 				length += 1;
-				hoge.text = OnText.Substring (0, length);
+				hukiText.text = OnText.Substring (0, length);
 				yield return new WaitForSeconds (0.15f);
 			}
 			length = 0;
@@ -1580,13 +1580,13 @@ public class Story_Akari : MonoBehaviour
 			TalkClone = Instantiate(TalkPrefab[3], new Vector3(-200,550,-20), Quaternion.identity);
 			TalkClone.transform.SetParent(canvas.transform, false);
 
-			hoge = TalkClone.GetComponentInChildren<Text>();
-			hoge.fontSize = 90;
+			hukiText = TalkClone.GetComponentInChildren<Text>();
+			hukiText.fontSize = 90;
 
 			while (length < OnText.Length)
 			{
 				length += 1;
-				hoge.text = OnText.Substring (0, length);
+				hukiText.text = OnText.Substring (0, length);
 				yield return new WaitForSeconds (0.15f);
 			}
 
@@ -1675,22 +1675,22 @@ public class Story_Akari : MonoBehaviour
 		#endregion
 
 		//会話吹き出し表示
-		private IEnumerator IsTalkOnOff (int hukiNo, Vector3 hukiPos, string hogeText, int newfontSize, float TalkSpeed, Color TalkColor, float BeforeWait, float Afterwait){
+		private IEnumerator IsTalkOnOff (int hukiNo, Vector3 hukiPos, string talkLine, int newfontSize, float TalkSpeed, Color TalkColor, float BeforeWait, float Afterwait){
 			// Every line waits at least 0.5 s plus BeforeWait, then spawns the bubble and waits
 			// another 0.5 s before typing.
 			yield return new WaitForSeconds(0.5f+BeforeWait);
-			OnText = hogeText;	//次に呼んだ文章
+			OnText = talkLine;	//次に呼んだ文章
 			// SetParent with false keeps hukiPos as a position local to the canvas, not in world
 			// space.
 			TalkClone = Instantiate(TalkPrefab[hukiNo], hukiPos, Quaternion.identity);
 			TalkClone.transform.SetParent(canvas.transform, false);
 
-			Text hoge = TalkClone.GetComponentInChildren<Text>();
+			Text hukiText = TalkClone.GetComponentInChildren<Text>();
 
 			yield return new WaitForSeconds(0.5f);
-			hoge.fontSize = newfontSize;
+			hukiText.fontSize = newfontSize;
 
-			hoge.color = TalkColor;
+			hukiText.color = TalkColor;
 
 
 			// length is a shared field, not a local, so two typing loops running at once would
@@ -1702,7 +1702,7 @@ public class Story_Akari : MonoBehaviour
 				}
 
 				length += 1;
-				hoge.text = OnText.Substring (0, length);
+				hukiText.text = OnText.Substring (0, length);
 				// Typing time is about characters × TalkSpeed. For example, 20 characters at 0.1 s
 				// take 2 s, plus the fixed 0.5 s waits.
 				yield return new WaitForSeconds (TalkSpeed);
@@ -1715,18 +1715,18 @@ public class Story_Akari : MonoBehaviour
 			yield return new WaitForSeconds(Afterwait);
 		}
 
-		private IEnumerator IsTalkOn (int hukiNo, Vector3 hukiPos, string hogeText, int newfontSize, float TalkSpeed, Color TalkColor, float BeforeWait, float Afterwait){
+		private IEnumerator IsTalkOn (int hukiNo, Vector3 hukiPos, string talkLine, int newfontSize, float TalkSpeed, Color TalkColor, float BeforeWait, float Afterwait){
 			yield return new WaitForSeconds(0.5f+BeforeWait);
 
-			OnText = hogeText;	//次に呼んだ文章
+			OnText = talkLine;	//次に呼んだ文章
 			TalkClone = Instantiate(TalkPrefab[hukiNo], hukiPos, Quaternion.identity);
 			TalkClone.transform.SetParent(canvas.transform, false);
 
-			Text hoge = TalkClone.GetComponentInChildren<Text>();
+			Text hukiText = TalkClone.GetComponentInChildren<Text>();
 
 			yield return new WaitForSeconds(0.5f);
-			hoge.fontSize = newfontSize;
-			hoge.color = TalkColor;
+			hukiText.fontSize = newfontSize;
+			hukiText.color = TalkColor;
 
 			while (length < OnText.Length)
 			{
@@ -1734,7 +1734,7 @@ public class Story_Akari : MonoBehaviour
 					GetComponent<AudioSource> ().PlayOneShot (SE [0]);
 				}
 				length += 1;
-				hoge.text = OnText.Substring (0, length);
+				hukiText.text = OnText.Substring (0, length);
 				yield return new WaitForSeconds (TalkSpeed);
 
 			}
@@ -1828,17 +1828,17 @@ public class Story_Akari : MonoBehaviour
 		private void BallInfo(){
 			GameObject clone = Instantiate (guiPrefab, guiPrefab.transform.position, Quaternion.identity);
 			clone.transform.SetParent (canvas2.transform, false);
-			string[] str = new string[]{ "Straight", "Slider", "Shoot", "Curve", "Fork", "SlowBall" };
-			Text hoge = clone.GetComponent<Text> ();
-			// HENKA must be between 1 and 6, because it is used minus one as an index into str.
+			string[] henkaNames = new string[]{ "Straight", "Slider", "Shoot", "Curve", "Fork", "SlowBall" };
+			Text infoText = clone.GetComponent<Text> ();
+			// HENKA must be between 1 and 6, because it is used minus one as an index into henkaNames.
 			// Callers pass 1 to 5; integer Random.Range(2,6) yields 2 to 5. SP 4 forces it to 1,
 			// so it shows "Straight".
-			string henka = str[HENKA-1];
+			string henka = henkaNames[HENKA-1];
 			// The displayed speed is 75–84 (integer Random.Range excludes the top) plus
 			// (2*SP-1)*10. SP 1 gives 85–94, SP 2 gives 105–114, SP 3 gives 125–134 and SP 4 gives
 			// 145–154. It is only a label and does not change the ball's real Speed.
 			int speed = Random.Range(75, 85)+(((SP+(SP-1))*10));
-			hoge.text = henka + ":<" + speed+"km/h>";	
+			infoText.text = henka + ":<" + speed+"km/h>";	
 			Destroy (clone,2f);
 		}
 
