@@ -364,7 +364,7 @@ public class Story_Akari : MonoBehaviour
 		private Vector3 Pos = new Vector3(0,0,0);
 		private int HENKA;
 
-		private GameObject BallPrefab;
+		private GameObject BallClone;
 		public GameObject Ball;
 		public GameObject KariBall;
 		public Transform HenkaTrans;
@@ -1783,9 +1783,9 @@ public class Story_Akari : MonoBehaviour
 
 			// KariBall is thrown first with the same Speed and Pos. The real Ball follows
 			// ThrowInterval seconds later, after Akari's throwing pose is set.
-			GameObject KariPrefab = Instantiate (KariBall, new Vector3 (0, -1, 0), Quaternion.identity);	//ボール
-			BallShot exGC = KariPrefab.GetComponent<BallShot> ();	//スクリプトを取得
-			exGC.IsShot (Speed, Pos);		
+			GameObject KariClone = Instantiate (KariBall, new Vector3 (0, -1, 0), Quaternion.identity);	//ボール
+			BallShot kariShot = KariClone.GetComponent<BallShot> ();	//スクリプトを取得
+			kariShot.IsShot (Speed, Pos);		
 
 			yield return new WaitForSeconds (ThrowInterval);
 
@@ -1809,14 +1809,14 @@ public class Story_Akari : MonoBehaviour
 				akari.sp2_action ();//答えさせる
 			}
 
-			BallPrefab = Instantiate(Ball, new Vector3(0,-1,0), Quaternion.identity);
+			BallClone = Instantiate(Ball, new Vector3(0,-1,0), Quaternion.identity);
 			// The ball is parented under HenkaTrans, so moving that transform moves the pitch.
 			// SetHenka is given HENKA after this.
-			BallPrefab.transform.parent = HenkaTrans.transform;
-			BallShot exGC2 = BallPrefab.GetComponent<BallShot> ();	//スクリプトを取得
-			exGC2.IsShot (Speed, Pos);
-			BallCatch exGC3 = BallPrefab.GetComponent<BallCatch> ();
-			exGC3.SetHenka (HENKA);
+			BallClone.transform.parent = HenkaTrans.transform;
+			BallShot ballShot = BallClone.GetComponent<BallShot> ();	//スクリプトを取得
+			ballShot.IsShot (Speed, Pos);
+			BallCatch ballCatch = BallClone.GetComponent<BallCatch> ();
+			ballCatch.SetHenka (HENKA);
 			// Faster pitches show the speed label sooner: 1.8 s after the throw for SP 1, down to
 			// 1.2 s for SP 4.
 			yield return new WaitForSeconds (2 - (SP / 5f));
@@ -1862,8 +1862,8 @@ public class Story_Akari : MonoBehaviour
 
 		//選択後にボールを投げる
 		private void IsBallOku(int SentakuMotion){
-			BallPrefab = Instantiate (Ball, new Vector3 (0, -1, -40), Quaternion.identity);
-			BallShot exGC = BallPrefab.GetComponent<BallShot> ();
+			BallClone = Instantiate (Ball, new Vector3 (0, -1, -40), Quaternion.identity);
+			BallShot ballShot = BallClone.GetComponent<BallShot> ();
 			float speed = 50f;
 			Vector3 pos = new Vector3(0f,0f,0f); 
 			// Every motion uses speed 50 from z -40 toward z -20. The cases differ only in target:
@@ -1879,7 +1879,7 @@ public class Story_Akari : MonoBehaviour
 				pos = new Vector3 (0.2f, 2, -20);
 				break;
 			}
-			exGC.IsShot (speed, pos);
+			ballShot.IsShot (speed, pos);
 		}
 
 		//ゲームオーバー画面への移行
