@@ -383,8 +383,8 @@ public class Story_Akari : MonoBehaviour
 		private GameObject Camera;
 
 		//コントローラーのぷるぷる
-		private GameObject GlobeShake;
-		private GameObject globe;
+		private GameObject GloveShake;
+		private GameObject glove;
 
 		private string OnText;
 
@@ -496,9 +496,9 @@ public class Story_Akari : MonoBehaviour
 			StartCoroutine ("State1");
 			// Needs an object tagged "Glove" with a child named "glove_rgba4444". The glove is
 			// shown here and destroyed in GoodEnd and HappyEnd.
-			GlobeShake = GameObject.FindGameObjectWithTag ("Glove");
-			globe = GlobeShake.transform.Find ("glove_rgba4444").gameObject;
-			globe.SetActive (true);
+			GloveShake = GameObject.FindGameObjectWithTag ("Glove");
+			glove = GloveShake.transform.Find ("glove_rgba4444").gameObject;
+			glove.SetActive (true);
 
 		}
 
@@ -1378,7 +1378,7 @@ public class Story_Akari : MonoBehaviour
 
 			yield return new WaitForSeconds (3.0f);	//待つ
 
-			Destroy (globe);
+			Destroy (glove);
 
 			objUmb.GetComponent<Renderer> ().enabled = false;
 
@@ -1485,7 +1485,7 @@ public class Story_Akari : MonoBehaviour
 
 			yield return new WaitForSeconds (3.0f);	//待つ
 
-			Destroy (globe);
+			Destroy (glove);
 
 			objUmb.GetComponent<Renderer> ().enabled = false;
 
